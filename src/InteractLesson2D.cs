@@ -122,8 +122,7 @@ namespace QuadaNia.Tutorial
 				
 				if(inherit)
 				{
-					// GetChild(0) throws if the button has no children, so inherit needs a child.
-					Transform buttonChild				= button.transform.GetChild(0);
+					Transform buttonChild				= button.transform.childCount > 0 ? button.transform.GetChild(0) : null;
 					Image buttonImg						= button.GetComponent<Image>();
 
 					if(buttonImg != null)

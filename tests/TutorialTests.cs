@@ -263,6 +263,26 @@ namespace QuadaNia.Tutorial.Tests
 		}
 
 		[Fact]
+		public void InteractLessonInheritingFromAChildlessButtonShowsAnInvisibleClickSpace()
+		{
+			Button icon							= Scene.AddButton("Icon", "");
+			InteractLesson2D lesson				= new InteractLesson2D();
+			int clicks							= 0;
+
+			icon.transform.GetChild(0).parent	= null;
+			icon.onClick.AddListener(() => clicks++);
+			lesson.CreateLesson("Press the icon", icon, true);
+			Tutorial tutorial					= start(0, lesson);
+
+			Assert.True(tutorial.ClickSpace.gameObject.activeSelf);
+			Assert.Equal(0, tutorial.ClickSpace.image.color.a);
+
+			tutorial.ClickSpace.button.onClick.Invoke();
+			Assert.Equal(1, clicks);
+			Assert.True(lesson.Passed);
+		}
+
+		[Fact]
 		public void InteractLessonWithNoButtonLogsAnErrorAndShowsNoClickSpace()
 		{
 			StringWriter errors					= new StringWriter();
