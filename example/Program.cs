@@ -47,15 +47,17 @@ namespace QuadaNia.Tutorial.Example
 
 				switch(words.Length > 0 ? words[0] : "")
 				{
-					case "tap":		Input.touches	= new[]{ new Touch{ phase = TouchPhase.Ended } };	break;
-					case "enter":	Input.keyDown	= KeyCode.KeypadEnter;								break;
-					case "key":		Input.keyDown	= KeyCode.Space;									break;
-					case "click" when buttons.ContainsKey(argument):	buttons[argument].onClick.Invoke();	break;
-					case "task":	Scene.TaskButtons(tutorial)[int.Parse(argument)].onClick.Invoke();	break;
-					case "pass":	tutorial.PassCurrentLesson();										break;
-					case "jump":	tutorial.PassLesson(int.Parse(argument));							break;
-					case "skip":	tutorial.SkipAllLesson();											break;
-					case "force":	tutorial.ForceComplateTutorial();									break;
+					case "tap":		Input.touches	= new[]{ new Touch{ phase = TouchPhase.Ended } }; break;
+					case "enter":	Input.keyDown	= KeyCode.KeypadEnter; break;
+					case "key":		Input.keyDown	= KeyCode.Space; break;
+					case "task":	Scene.TaskButtons(tutorial)[int.Parse(argument)].onClick.Invoke(); break;
+					case "pass":	tutorial.PassCurrentLesson(); break;
+					case "jump":	tutorial.PassLesson(int.Parse(argument)); break;
+					case "skip":	tutorial.SkipAllLesson(); break;
+					case "force":	tutorial.ForceComplateTutorial(); break;
+					case "click" when buttons.ContainsKey(argument):
+						buttons[argument].onClick.Invoke();
+						break;
 					default:
 						Console.WriteLine("unknown command: " + line);
 						continue;

@@ -192,7 +192,7 @@ namespace UnityEngine
 	{
 	}
 
-	public enum TextAnchor		{ UpperLeft, MiddleCenter }
+	public enum TextAnchor		{ UpperLeft }
 	public enum TouchPhase		{ Began, Ended }
 	public enum KeyCode			{ None, Space, KeypadEnter }
 
