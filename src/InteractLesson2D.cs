@@ -166,6 +166,7 @@ namespace QuadaNia.Tutorial
 				else if(sprite != null)
 				{
 					master.ClickSpace.image.sprite				= sprite;
+					master.ClickSpace.image.color				= new Color(1, 1, 1, 1);
 				}
 				else
 				{

@@ -87,6 +87,9 @@ namespace QuadaNia.Tutorial
 
 					interaction.Create(i, signalObj);
 					interaction.action					= interact;
+					// The overlay clicks the real button, whose listener below counts the click.
+					interaction.button.onClick.RemoveAllListeners();
+					interaction.button.onClick.AddListener(b.onClick.Invoke);
 					interaction.rect.pivot				= rect.pivot;
 					interaction.rect.anchorMin			= rect.anchorMin;
 					interaction.rect.anchorMax			= rect.anchorMax;
@@ -109,9 +112,6 @@ namespace QuadaNia.Tutorial
 
 		void interact(int id)
 		{
-			// Forwards the click to the real button. If it came from the real button, that
-			// button's onClick runs a second time.
-			buttons[id].onClick.Invoke();
 			interactions[id].gameObject.SetActive(false);
 			interactedCount ++;
 			checkLesson();
@@ -123,12 +123,13 @@ namespace QuadaNia.Tutorial
 			{
 				foreach(TaskInteraction2D t in interactions)
 				{
+					buttons[t.id].onClick.RemoveListener(t.m_interact);
 					t.suicide();
 				}
 
-				// Clearing both lists keeps a later activation from reusing destroyed overlays.
+				// Clearing the overlays keeps a later activation from reusing destroyed ones. The
+				// buttons stay, so Reset and SetActive replay the lesson.
 				interactions				= new List<TaskInteraction2D>();
-				buttons						= new List<Button>();
 
 				// PassCurrentLesson assumes this lesson is the current one.
 				master.PassCurrentLesson();

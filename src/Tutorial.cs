@@ -109,6 +109,8 @@ namespace QuadaNia.Tutorial
 			currentLessonIndex			= index;
 			lessons[index].Pass();
 			deactiveMaterials();
+			// Made current, so that checkTutorial completes the tutorial after the last lesson.
+			currentlesson				= lessons[index];
 			tryMoveNextLesson();
 		}
 		public void SkipAllLesson()

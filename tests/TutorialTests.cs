@@ -116,9 +116,10 @@ namespace QuadaNia.Tutorial.Tests
 			Button shop							= Scene.AddButton("Shop", "Shop");
 			Button bag							= Scene.AddButton("Bag", "Bag");
 			TaskLesson2D lesson					= new TaskLesson2D();
-			int shopClicks						= 0;
+			int clicks							= 0;
 
-			shop.onClick.AddListener(() => shopClicks++);
+			shop.onClick.AddListener(() => clicks++);
+			bag.onClick.AddListener(() => clicks++);
 			lesson.CreateLesson("Tasks", new List<Button>{ shop, bag }, new GameObject("Signal"));
 			Tutorial tutorial					= start(0, lesson);
 			List<Button> overlays				= Scene.TaskButtons(tutorial);
@@ -127,13 +128,20 @@ namespace QuadaNia.Tutorial.Tests
 			Assert.All(overlays, o => Assert.Equal("Signal(Clone)", o.transform.GetChild(0).gameObject.name));
 
 			overlays[0].onClick.Invoke();
-			overlays[0].onClick.Invoke();
-			Assert.Equal(1, shopClicks);
+			shop.onClick.Invoke();
+			Assert.Equal(2, clicks);
 			Assert.False(lesson.Passed);
 
-			overlays[1].onClick.Invoke();
+			bag.onClick.Invoke();
+			Assert.Equal(3, clicks);
 			Assert.True(lesson.Passed);
 			Assert.Empty(Scene.TaskButtons(tutorial));
+
+			// Replayed after a reset
+			lesson.Reset();
+			tutorial.StartTutorial(0);
+			Scene.TaskButtons(tutorial).ForEach(o => o.onClick.Invoke());
+			Assert.True(lesson.Passed);
 		}
 
 		[Fact]
@@ -156,6 +164,13 @@ namespace QuadaNia.Tutorial.Tests
 			Scene.Frame(tutorial);
 			Assert.Equal(1, completions);
 			Assert.False(tutorial.gameObject.activeSelf);
+
+			// A jump to the last lesson past the current one
+			Tutorial jumping					= start(0, informative("A"), informative("B"));
+
+			jumping.PassLesson(1);
+			Scene.Frame(jumping);
+			Assert.Equal(2, completions);
 		}
 
 		[Fact]
@@ -239,12 +254,16 @@ namespace QuadaNia.Tutorial.Tests
 		public void InteractLessonShowsItsFocusSprite()
 		{
 			Sprite focus						= new Sprite();
+			InteractLesson2D invisible			= new InteractLesson2D();
 			InteractLesson2D lesson				= new InteractLesson2D();
 
+			invisible.CreateLesson("Press Bag", Scene.AddButton("Bag", "Bag"));
 			lesson.CreateLesson("Press Play", Scene.AddButton("Play", "Play"), focus);
-			Tutorial tutorial					= start(0, lesson);
+			Tutorial tutorial					= start(0, invisible, lesson);
 
+			tutorial.ClickSpace.button.onClick.Invoke();
 			Assert.Same(focus, tutorial.ClickSpace.image.sprite);
+			Assert.Equal(1, tutorial.ClickSpace.image.color.a);
 		}
 
 		[Fact]

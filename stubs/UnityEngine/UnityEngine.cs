@@ -264,6 +264,11 @@ namespace UnityEngine.UI
 				listeners.Add(call);
 			}
 
+			public void RemoveListener(Action call)
+			{
+				listeners.Remove(call);
+			}
+
 			public void RemoveAllListeners()
 			{
 				listeners.Clear();
