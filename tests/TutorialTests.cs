@@ -14,16 +14,16 @@ namespace QuadaNia.Tutorial.Tests
 	public class TutorialTests
 	{
 		int										completions;
+		// Built before each test, so that its buttons sit on its own canvas.
+		Tutorial								scene				= Scene.Build();
 
 		Tutorial start(int startAt, params Lesson[] lessons)
 		{
-			Tutorial tutorial					= Scene.Build();
-
-			tutorial.Initialize(() => completions++);
+			scene.Initialize(() => completions++);
 			foreach(Lesson l in lessons)
-				tutorial.AddLesson(l);
-			tutorial.StartTutorial(startAt);
-			return tutorial;
+				scene.AddLesson(l);
+			scene.StartTutorial(startAt);
+			return scene;
 		}
 
 		static InformativeLesson informative(string message)
