@@ -40,8 +40,6 @@ namespace QuadaNia.Tutorial.Tests
 			Scene.Frame(tutorial);
 		}
 
-		// Jobs
-
 		[Fact]
 		public void QueueRunsToItsEndAndCallsTheCallbackOnce()
 		{
