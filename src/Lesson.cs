@@ -42,9 +42,9 @@ namespace QuadaNia.Tutorial
 		/// <summary>
 		/// Called by Tutorial.AddLesson. master is null until then.
 		/// </summary>
-		internal virtual void m_load(Tutorial tuturial)
+		internal virtual void m_load(Tutorial tutorial)
 		{
-			master						= tuturial;
+			master						= tutorial;
 		}
 	}
 }
